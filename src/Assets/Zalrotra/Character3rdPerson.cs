@@ -665,7 +665,7 @@ public class Character3rdPerson : MonoBehaviour
                 targetHoldSwordWeight = 0.6f;
             }
         }
-        else
+        else if (!pickingUpSword)
         {
             targetHoldSwordWeight = 0f;
             stance = false;
