@@ -136,15 +136,14 @@ namespace UnityEngine
         }
     }
 
+    // Centred on its transform.
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-
         public Vector3 size { get; set; }
 
         public override Bounds bounds
         {
-            get { return new Bounds(transform.position + center, size); }
+            get { return new Bounds(transform.position, size); }
         }
     }
 
