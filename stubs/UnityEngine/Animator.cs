@@ -25,9 +25,7 @@ namespace UnityEngine
 
         private readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
-        private readonly Dictionary<int, int> stateHashes = new Dictionary<int, int>();
-
-        private readonly Dictionary<int, float> stateStartTimes = new Dictionary<int, float>();
+        private readonly Dictionary<int, (int hash, float startTime)> states = new Dictionary<int, (int hash, float startTime)>();
 
         // FNV-1a over the name's characters.
         public static int StringToHash(string name)
@@ -99,15 +97,13 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            stateHashes[layer] = StringToHash(stateName);
-            stateStartTimes[layer] = Time.time - normalizedTime;
+            states[layer] = (StringToHash(stateName), Time.time - normalizedTime);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            stateHashes.TryGetValue(layerIndex, out int hash);
-            stateStartTimes.TryGetValue(layerIndex, out float startTime);
-            return new AnimatorStateInfo { fullPathHash = hash, normalizedTime = Time.time - startTime };
+            states.TryGetValue(layerIndex, out (int hash, float startTime) state);
+            return new AnimatorStateInfo { fullPathHash = state.hash, normalizedTime = Time.time - state.startTime };
         }
     }
 }
