@@ -80,17 +80,12 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        public T GetComponentInChildren<T>() where T : Component
         {
-            return gameObject.GetComponent(type);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            Component found = GetComponent(type);
+            T found = GetComponent<T>();
             for (int i = 0; found == null && i < transform.childCount; i++)
             {
-                found = transform.GetChild(i).GetComponentInChildren(type);
+                found = transform.GetChild(i).GetComponentInChildren<T>();
             }
             return found;
         }

@@ -234,12 +234,12 @@ public class Character3rdPerson : MonoBehaviour
 
     public virtual void Start()
     {
-        animator = (Animator)GetComponent(typeof(Animator));
-        capsuleCollider = (CapsuleCollider)GetComponent(typeof(CapsuleCollider));
+        animator = GetComponent<Animator>();
+        capsuleCollider = GetComponent<CapsuleCollider>();
         waterObjects = GameObject.FindGameObjectsWithTag("Water");
         leftHand = animator.GetBoneTransform(HumanBodyBones.LeftHand);
         rightHand = animator.GetBoneTransform(HumanBodyBones.RightHand);
-        SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)GetComponentInChildren(typeof(SkinnedMeshRenderer));
+        SkinnedMeshRenderer skinnedMeshRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
         Transform transform = skinnedMeshRenderer.transform;
         characterHeight = skinnedMeshRenderer.bounds.size.y;
         characterDepth = skinnedMeshRenderer.bounds.size.z;

@@ -57,7 +57,7 @@ public class CharacterCamera : MonoBehaviour
         float num3 = Mathf.Max(0.1f, currentDistance - height * 0.2f);
         base.transform.position = character.position + new Vector3(num3 * Mathf.Cos(angle * Mathf.Deg2Rad), height, num3 * Mathf.Sin(angle * Mathf.Deg2Rad));
         Vector3 vector = character.TransformPoint(lookAtOffset);
-        smoothLookAtCenterTarget = ((Animator)character.GetComponent(typeof(Animator))).bodyPosition - character.position;
+        smoothLookAtCenterTarget = character.GetComponent<Animator>().bodyPosition - character.position;
         smoothLookAtCenter = Vector3.SmoothDamp(smoothLookAtCenter, smoothLookAtCenterTarget, ref smoothLookAtCenterVelocity, 0.3f);
         base.transform.LookAt(vector + smoothLookAtCenter);
         angle -= Input.GetAxis("Mouse X") * Input.GetAxis("Mouse X") * Mathf.Sign(Input.GetAxis("Mouse X")) * mouseSensitivity;
