@@ -240,7 +240,6 @@ public class Character3rdPerson : MonoBehaviour
         leftHand = animator.GetBoneTransform(HumanBodyBones.LeftHand);
         rightHand = animator.GetBoneTransform(HumanBodyBones.RightHand);
         SkinnedMeshRenderer skinnedMeshRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
-        Transform transform = skinnedMeshRenderer.transform;
         characterHeight = skinnedMeshRenderer.bounds.size.y;
         characterDepth = skinnedMeshRenderer.bounds.size.z;
         groundDistanceOffetRayOrigin = characterHeight * gDistanceOffetRelativeToCharHeight;
@@ -274,16 +273,12 @@ public class Character3rdPerson : MonoBehaviour
 
     public virtual void LedgeClimb()
     {
-        Ray ray = default(Ray);
-        RaycastHit[] array = null;
         RaycastHit hit = default(RaycastHit);
-        bool flag = default(bool);
+        bool flag = false;
         if (underwater)
         {
-            ray = new Ray(base.transform.TransformPoint(0f, 3.3f, 0.7f), Vector3.down);
-            array = Physics.RaycastAll(ray);
-            RaycastHit[] array2 = array;
-            foreach (RaycastHit raycastHit in array2)
+            Ray ray = new Ray(base.transform.TransformPoint(0f, 3.3f, 0.7f), Vector3.down);
+            foreach (RaycastHit raycastHit in Physics.RaycastAll(ray))
             {
                 if (raycastHit.collider.isTrigger || !(raycastHit.point.y >= base.transform.position.y + 1f))
                 {
@@ -298,12 +293,10 @@ public class Character3rdPerson : MonoBehaviour
         {
             dangle = true;
             dangleHandPosition = hit.point;
-            ray = new Ray(new Vector3(base.transform.position.x, hit.point.y - 0.1f, base.transform.position.z) + base.transform.TransformDirection(0f, 0f, -1f), base.transform.forward);
-            array = Physics.RaycastAll(ray);
+            Ray ray = new Ray(new Vector3(base.transform.position.x, hit.point.y - 0.1f, base.transform.position.z) + base.transform.TransformDirection(0f, 0f, -1f), base.transform.forward);
             RaycastHit raycastHit2 = default(RaycastHit);
             bool hasWallHit = false;
-            RaycastHit[] array3 = array;
-            foreach (RaycastHit raycastHit3 in array3)
+            foreach (RaycastHit raycastHit3 in Physics.RaycastAll(ray))
             {
                 if (!(raycastHit3.collider == GetComponent<Collider>()))
                 {
@@ -354,12 +347,10 @@ public class Character3rdPerson : MonoBehaviour
             }
             if (!(Input.GetAxis("Vertical") <= 0.5f) && !climb)
             {
-                ray = new Ray(base.transform.TransformPoint(0, 3, 1), Vector3.down);
-                array = Physics.RaycastAll(ray);
+                Ray ray = new Ray(base.transform.TransformPoint(0, 3, 1), Vector3.down);
                 RaycastHit hit2 = default(RaycastHit);
                 bool flag2 = false;
-                RaycastHit[] array4 = array;
-                foreach (RaycastHit raycastHit4 in array4)
+                foreach (RaycastHit raycastHit4 in Physics.RaycastAll(ray))
                 {
                     if (!(raycastHit4.collider == GetComponent<Collider>()) && !raycastHit4.collider.isTrigger)
                     {
@@ -386,9 +377,8 @@ public class Character3rdPerson : MonoBehaviour
             base.transform.position = Vector3.Lerp(base.transform.position, standPositionAfterClimb, Time.deltaTime * 6);
             if (!(Time.time >= climbStartTime + totalClimbTime * 0.5f))
             {
-                float num3 = base.transform.position.y + 0.3f * Time.deltaTime;
                 Vector3 vector3 = base.transform.position;
-                vector3.y = num3;
+                vector3.y += 0.3f * Time.deltaTime;
                 base.transform.position = vector3;
             }
             if (!(Time.time <= climbStartTime + totalClimbTime))
@@ -414,13 +404,9 @@ public class Character3rdPerson : MonoBehaviour
 
     public virtual void GroundDistance()
     {
-        Ray ray = default(Ray);
-        RaycastHit[] array = null;
-        ray = new Ray(base.transform.TransformPoint(0f, groundDistanceOffetRayOrigin, 0f), Vector3.down);
-        array = Physics.RaycastAll(ray);
+        Ray ray = new Ray(base.transform.TransformPoint(0f, groundDistanceOffetRayOrigin, 0f), Vector3.down);
         groundDistance = float.PositiveInfinity;
-        RaycastHit[] array2 = array;
-        foreach (RaycastHit raycastHit in array2)
+        foreach (RaycastHit raycastHit in Physics.RaycastAll(ray))
         {
             float num = raycastHit.distance - groundDistanceOffetRayOrigin;
             if (!raycastHit.collider.isTrigger && !(raycastHit.collider == GetComponent<Collider>()) && !(num >= groundDistance))
@@ -522,12 +508,10 @@ public class Character3rdPerson : MonoBehaviour
 
     public virtual void Underwater()
     {
-        Ray ray = default(Ray);
-        ray = new Ray(base.transform.TransformPoint(0f, characterWaterLevelHeight, 0f), Vector3.up);
+        Ray ray = new Ray(base.transform.TransformPoint(0f, characterWaterLevelHeight, 0f), Vector3.up);
         underwater = false;
-        RaycastHit hitInfo = default(RaycastHit);
-        GameObject[] array = waterObjects;
-        foreach (GameObject gameObject in array)
+        RaycastHit hitInfo;
+        foreach (GameObject gameObject in waterObjects)
         {
             if (!(base.transform.position.x >= gameObject.GetComponent<Collider>().bounds.max.x) && !(base.transform.position.x <= gameObject.GetComponent<Collider>().bounds.min.x) && !(base.transform.position.z >= gameObject.GetComponent<Collider>().bounds.max.z) && !(base.transform.position.z <= gameObject.GetComponent<Collider>().bounds.min.z) && gameObject.GetComponent<Collider>().Raycast(ray, out hitInfo, float.PositiveInfinity))
             {
@@ -571,8 +555,6 @@ public class Character3rdPerson : MonoBehaviour
 
     public virtual void Sword()
     {
-        Ray ray = default(Ray);
-        RaycastHit[] array = null;
         if (Input.GetButton(swordButton))
         {
             if (hasSword)
@@ -592,8 +574,7 @@ public class Character3rdPerson : MonoBehaviour
             }
             else
             {
-                GameObject[] array2 = swordObjects;
-                foreach (GameObject gameObject in array2)
+                foreach (GameObject gameObject in swordObjects)
                 {
                     float num = Vector3.Distance(gameObject.transform.position, base.transform.position);
                     if (!(num >= maxSwordPickupDistance) && !(Mathf.Abs(gameObject.transform.position.y - base.transform.position.y) >= maxSwordVerticalDistance))
@@ -604,10 +585,8 @@ public class Character3rdPerson : MonoBehaviour
                         UnityEngine.Object.Destroy(currentSword.GetComponent<Rigidbody>());
                         currentSword.GetComponent<Collider>().enabled = false;
                         stance = true;
-                        ray = new Ray(new Vector3(gameObject.transform.position.x, base.transform.position.y + 1f, gameObject.transform.position.z), Vector3.down);
-                        array = Physics.RaycastAll(ray);
-                        RaycastHit[] array3 = array;
-                        foreach (RaycastHit raycastHit in array3)
+                        Ray ray = new Ray(new Vector3(gameObject.transform.position.x, base.transform.position.y + 1f, gameObject.transform.position.z), Vector3.down);
+                        foreach (RaycastHit raycastHit in Physics.RaycastAll(ray))
                         {
                             pickupSwordPosition = raycastHit.point;
                         }

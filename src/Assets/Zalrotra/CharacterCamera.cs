@@ -61,7 +61,7 @@ public class CharacterCamera : MonoBehaviour
         smoothLookAtCenter = Vector3.SmoothDamp(smoothLookAtCenter, smoothLookAtCenterTarget, ref smoothLookAtCenterVelocity, 0.3f);
         base.transform.LookAt(vector + smoothLookAtCenter);
         angle -= Input.GetAxis("Mouse X") * Input.GetAxis("Mouse X") * Mathf.Sign(Input.GetAxis("Mouse X")) * mouseSensitivity;
-        RaycastHit hitInfo = default(RaycastHit);
+        RaycastHit hitInfo;
         if (Physics.Raycast(vector, base.transform.position - vector, out hitInfo, Vector3.Distance(vector, base.transform.position)) && !hitInfo.transform.gameObject.CompareTag("Water") && !(hitInfo.transform == character))
         {
             base.transform.position = hitInfo.point;
