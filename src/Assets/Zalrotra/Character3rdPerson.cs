@@ -274,7 +274,7 @@ public class Character3rdPerson : MonoBehaviour
     public virtual void LedgeClimb()
     {
         RaycastHit hit = default(RaycastHit);
-        bool flag = false;
+        bool hasHit = false;
         if (underwater)
         {
             Ray ray = new Ray(base.transform.TransformPoint(0f, 3.3f, 0.7f), Vector3.down);
@@ -285,38 +285,38 @@ public class Character3rdPerson : MonoBehaviour
                     continue;
                 }
                 hit = raycastHit;
-                flag = true;
+                hasHit = true;
                 break;
             }
         }
-        if (flag && !dangle && Input.GetButton(jumpButton))
+        if (hasHit && !dangle && Input.GetButton(jumpButton))
         {
             dangle = true;
             dangleHandPosition = hit.point;
             Ray ray = new Ray(new Vector3(base.transform.position.x, hit.point.y - 0.1f, base.transform.position.z) + base.transform.TransformDirection(0f, 0f, -1f), base.transform.forward);
-            RaycastHit raycastHit2 = default(RaycastHit);
+            RaycastHit wallHit = default(RaycastHit);
             bool hasWallHit = false;
-            foreach (RaycastHit raycastHit3 in Physics.RaycastAll(ray))
+            foreach (RaycastHit raycastHit in Physics.RaycastAll(ray))
             {
-                if (!(raycastHit3.collider == GetComponent<Collider>()))
+                if (!(raycastHit.collider == GetComponent<Collider>()))
                 {
                     if (!hasWallHit)
                     {
-                        raycastHit2 = raycastHit3;
+                        wallHit = raycastHit;
                         hasWallHit = true;
                     }
-                    float num = Vector3.Distance(hit.point, raycastHit3.point);
-                    if (num < Vector3.Distance(raycastHit2.point, hit.point))
+                    float distance = Vector3.Distance(hit.point, raycastHit.point);
+                    if (distance < Vector3.Distance(wallHit.point, hit.point))
                     {
-                        raycastHit2 = raycastHit3;
+                        wallHit = raycastHit;
                     }
                 }
             }
             if (hasWallHit)
             {
-                dangleHandPosition.x = raycastHit2.point.x;
-                dangleHandPosition.z = raycastHit2.point.z;
-                dangleBodyRotation = Quaternion.LookRotation(-new Vector3(raycastHit2.normal.x, 0f, raycastHit2.normal.z));
+                dangleHandPosition.x = wallHit.point.x;
+                dangleHandPosition.z = wallHit.point.z;
+                dangleBodyRotation = Quaternion.LookRotation(-new Vector3(wallHit.normal.x, 0f, wallHit.normal.z));
             }
             currentSwimWeight = 0f;
         }
@@ -348,27 +348,27 @@ public class Character3rdPerson : MonoBehaviour
             if (!(Input.GetAxis("Vertical") <= 0.5f) && !climb)
             {
                 Ray ray = new Ray(base.transform.TransformPoint(0, 3, 1), Vector3.down);
-                RaycastHit hit2 = default(RaycastHit);
-                bool flag2 = false;
-                foreach (RaycastHit raycastHit4 in Physics.RaycastAll(ray))
+                RaycastHit climbHit = default(RaycastHit);
+                bool hasClimbHit = false;
+                foreach (RaycastHit raycastHit in Physics.RaycastAll(ray))
                 {
-                    if (!(raycastHit4.collider == GetComponent<Collider>()) && !raycastHit4.collider.isTrigger)
+                    if (!(raycastHit.collider == GetComponent<Collider>()) && !raycastHit.collider.isTrigger)
                     {
-                        float num2 = Vector3.Distance(raycastHit4.point, dangleHandPosition);
-                        if (!(num2 > 1.5f) && !(num2 >= Vector3.Distance(hit2.point, dangleHandPosition)))
+                        float distance = Vector3.Distance(raycastHit.point, dangleHandPosition);
+                        if (!(distance > 1.5f) && !(distance >= Vector3.Distance(climbHit.point, dangleHandPosition)))
                         {
-                            hit2 = raycastHit4;
-                            flag2 = true;
+                            climbHit = raycastHit;
+                            hasClimbHit = true;
                         }
                     }
                 }
-                if (flag2)
+                if (hasClimbHit)
                 {
                     climb = true;
                     dangle = false;
                     animator.SetBool("Climb", true);
                     climbStartTime = Time.time;
-                    standPositionAfterClimb = hit2.point;
+                    standPositionAfterClimb = climbHit.point;
                 }
             }
         }
@@ -377,9 +377,9 @@ public class Character3rdPerson : MonoBehaviour
             base.transform.position = Vector3.Lerp(base.transform.position, standPositionAfterClimb, Time.deltaTime * 6);
             if (!(Time.time >= climbStartTime + totalClimbTime * 0.5f))
             {
-                Vector3 vector3 = base.transform.position;
-                vector3.y += 0.3f * Time.deltaTime;
-                base.transform.position = vector3;
+                Vector3 position = base.transform.position;
+                position.y += 0.3f * Time.deltaTime;
+                base.transform.position = position;
             }
             if (!(Time.time <= climbStartTime + totalClimbTime))
             {
